@@ -17,6 +17,8 @@ namespace lanbevo
 			LocalizationSystem.Init();
 			AudioSystem.Init();
 			Instantiate(Resources.Load<GameObject>("Prefabs/SystemInitializator"));
+			WindowsSystem.Init();
+			Instantiate(Resources.Load<GameObject>("Prefabs/GameScene/GameController"));
 		}
 		
 		void Awake () 

@@ -7,5 +7,6 @@ namespace lanbevo.GameLogic
     {
         Wheel,
         Swipe,
+        Normal,
     }
 }
