@@ -7,11 +7,11 @@ namespace lanbevo {
         [SerializeField] float transitionDuration = 1f;
 
         /// <summary>
-        /// Both calls forward the serialized clip and transition duration to the shared
-        /// AudioSystem.
+        /// Both calls forward the serialized clip to the shared AudioSystem, a sound with its volume
+        /// and an ambient with its transition duration.
         /// </summary>
         public void PlaySound() {
-            AudioSystem.instance.PlaySound(clip, transitionDuration);
+            AudioSystem.instance.PlaySound(clip, volume);
         }
 
         public void PlayAmbient() {

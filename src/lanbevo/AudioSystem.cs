@@ -59,12 +59,12 @@ namespace lanbevo
 			for(int i = 0; i < ambients.Length; i++)
 			{
 				AmbientTransitor ambient = ambients[i];
-				// During a fade the incoming source rises and all others fall by speed every
-				// frame, not scaled by deltaTime.
+				// During a fade the incoming source rises and all others fall by speed per
+				// second, scaled by deltaTime.
 				if(ambient.transitionTimer > 0)
 				{
 					ambient.transitionTimer-= Time.deltaTime;
-					ambient.ambient.volume+=_ambientTransitionSpeed;
+					ambient.ambient.volume+=_ambientTransitionSpeed*Time.deltaTime;
 					ChangeAmbientsVolume(i);
 					if(ambient.transitionTimer <= 0)
 					{
@@ -82,7 +82,7 @@ namespace lanbevo
 			{
 				if(i != ignoreIndex)
 				{
-					ambients[i].ambient.volume-=_ambientTransitionSpeed;
+					ambients[i].ambient.volume-=_ambientTransitionSpeed*Time.deltaTime;
 				}
 			}
 		}
