@@ -1,0 +1,100 @@
+using System.Linq;
+using lanbevo;
+using lanbevo.GameLogic;
+using lanbevo.Windows;
+using UnityEngine;
+using Xunit;
+
+public class MatchTests : GameTest
+{
+    static GameController Game => GameController.instance;
+    static int Points => (int)Field(Game, "_countPoints");
+    static FallObject Toy => (FallObject)Field(Game.objectManager, "_currentFallObject");
+    static string Hud => Player.Show().Split("HUDWindow(Clone)")[1];
+
+    /// <summary>A swipe to the left sends the toy to sockInstances[0], to the right to [1].</summary>
+    static void Swipe(bool toTheRightSock)
+    {
+        bool left = Game.sockInstances[0].sock.IsCorrentToy(Toy.toyData) == toTheRightSock;
+        Run("down 540 900", "frames 1", left ? "move 300 900" : "move 780 900", "frames 1", "up 540 900");
+    }
+
+    [Fact]
+    public void DayShowsHudAndPrepareWindowPlaysMusicAndSpawnsForItsLevel()
+    {
+        StartDay(20);
+        Assert.Equal(20, ProfileSystem.profile.currentStage);
+        Assert.Equal("gamePlayMusic", StartAndMenuTests.Music().clip.name);
+        Assert.NotNull(Find<HUDWindow>());
+        Assert.Equal(4, Game.sockInstances.Count);
+        Assert.Equal(4, Game.sockInstances.Select(s => s.sock.sockType).Distinct().Count());
+        Assert.Equal(GameMode.Wheel, Game.gameMode);
+        Run("frames 1");
+        Assert.NotNull(Find<PrepareWindow>());
+        Assert.NotNull(Find<FallObject>());
+        Run("frames 200");
+        Assert.Null(Find<PrepareWindow>());
+    }
+
+    [Fact]
+    public void SwipeScoresRightToyAndFlushesWrongOne()
+    {
+        StartDay(0);
+        Assert.Equal(2, Game.sockInstances.Count);
+        Assert.Equal(GameMode.Swipe, Game.gameMode);
+        FallObject toy = Toy;
+        Swipe(true);
+        Until(() => Points == 1);
+        Assert.Contains("Score \"SCORE: 1/10\"", Hud);
+        Assert.Same(toy, Toy);
+        Assert.Equal(4f, toy.transform.position.y, 3);
+        Swipe(false);
+        Until(() => (bool)Field(toy, "_FlushAnimation"));
+        Assert.Equal(0, Points);
+        Until(() => !(bool)Field(toy, "_FlushAnimation"), 30);
+        Assert.Same(toy, Toy);
+        Assert.Equal(4f, toy.transform.position.y, 3);
+    }
+
+    [Fact]
+    public void MissedToyCostsAPointButTheScoreStaysAtZeroOrMore()
+    {
+        StartDay(0);
+        Game.AddPoint(1);
+        Until(() => Points == 0, 210);
+        Assert.Equal(4f, Toy.transform.position.y, 3);
+        Run("frames 220");
+        Assert.Equal(0, Points);
+    }
+
+    [Fact]
+    public void ReachingMaxScoreWinsWithThreeStars()
+    {
+        StartDay(0, 0);
+        for (int i = 0; i < 10; i++)
+        {
+            Swipe(true);
+            Until(() => Points > i || !Game.isGameStarted);
+        }
+        Assert.False(Game.isGameStarted);
+        Assert.Equal(3, Game.starsCount);
+        Assert.NotNull(Find<EndGameWindow>());
+        Assert.Equal(new[] { 3 }, ProfileSystem.profile.levels);
+    }
+
+    [Theory]
+    [InlineData(8, 2)]
+    [InlineData(0, 0)]
+    public void WhenTimeRunsOutStarsAreTheShareOfMaxScore(int points, int stars)
+    {
+        StartDay(0, 0);
+        Run("frames 1780");
+        Assert.Contains("TimeBar fill 0.01", Hud);
+        for (int i = 0; i < points; i++) Game.AddPoint(1);
+        Run("frames 30");
+        Assert.Equal(stars, Game.starsCount);
+        Assert.Equal(stars > 0, Named("Win").activeSelf);
+        Assert.Equal(stars == 0, Named("Lose").activeSelf);
+        Assert.Equal(stars > 0 ? 1 : 0, ProfileSystem.profile.levels.Count);
+    }
+}
