@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using lanbevo;
 using lanbevo.GameLogic;
@@ -96,5 +97,44 @@ public class MatchTests : GameTest
         Assert.Equal(stars > 0, Named("Win").activeSelf);
         Assert.Equal(stars == 0, Named("Lose").activeSelf);
         Assert.Equal(stars > 0 ? 1 : 0, ProfileSystem.profile.levels.Count);
+    }
+
+    static string Screen(float degrees) => (540 + 3.667f * Mathf.Cos(degrees * Mathf.Deg2Rad) * 192).ToString(CultureInfo.InvariantCulture)
+        + " " + (960 + (-6 + 3.667f * Mathf.Sin(degrees * Mathf.Deg2Rad)) * 192).ToString(CultureInfo.InvariantCulture);
+
+    [Fact]
+    public void WheelToysSpawnOnTheLanesAtTheCurvesPace()
+    {
+        StartDay(10);
+        Assert.Equal(3, Game.sockInstances.Count);
+        Assert.Equal(-2.333f, Game.sockInstances[0].transform.position.y, 2);
+        Run("frames 1");
+        Assert.Equal(Time.time + 3, (float)Field(Game.objectManager, "_spawnTimer"), 3);
+        Run("frames 40");
+        float x = Find<FallObject>().transform.position.x;
+        Assert.Contains(new[] { 0, 2.357f, -2.357f }, lane => Mathf.Abs(lane - x) < 0.01f);
+    }
+
+    [Fact]
+    public void DraggedWheelSpinsOnSettlesOnAStepAndItsSockCatchesTheToyInItsLane()
+    {
+        StartDay(10);
+        Transform hub = Named("Hub").transform;
+        Run("down " + Screen(90));
+        for (int angle = 87; angle >= 60; angle -= 3) Run("move " + Screen(angle), "frames 1");
+        Run("up " + Screen(60));
+        float released = hub.rotation.eulerAngles.z;
+        Assert.Equal(330, released, 0);
+        Run("frames 5");
+        Assert.True(hub.rotation.eulerAngles.z < released - 5);
+        Run("frames 200");
+        Assert.True(Mathf.Abs((float)System.Math.IEEERemainder(hub.rotation.eulerAngles.z, 40)) < 0.2f);
+        Sock sock = Game.sockInstances.Single(s => s.transform.position.y > -4);
+        FallObject toy = World.Hierarchy(true).Select(g => g.GetComponent<FallObject>()).Where(f => f != null && f.isPoped).OrderBy(f => f.transform.position.y).Last();
+        Assert.True(toy.transform.position.y > 0);
+        toy.Setup(toy.toyData, sock.transform.position.x);
+        Until(() => !toy.isPoped || (bool)Field(toy, "_FlushAnimation"));
+        Assert.Equal(sock.sock.IsCorrentToy(toy.toyData), !toy.isPoped);
+        Assert.Contains("squeze", sock.GetComponent<Animator>().triggers);
     }
 }
