@@ -8,10 +8,10 @@ using Xunit;
 
 public class MatchTests : GameTest
 {
-    static GameController Game => GameController.instance;
-    static int Points => (int)Field(Game, "_countPoints");
+    internal static GameController Game => GameController.instance;
+    internal static int Points => (int)Field(Game, "_countPoints");
     static FallObject Toy => (FallObject)Field(Game.objectManager, "_currentFallObject");
-    static string Hud => Player.Show().Split("HUDWindow(Clone)")[1];
+    internal static string Hud => Player.Show().Split("HUDWindow(Clone)")[1];
 
     /// <summary>A swipe to the left sends the toy to sockInstances[0], to the right to [1].</summary>
     static void Swipe(bool toTheRightSock)
@@ -97,6 +97,8 @@ public class MatchTests : GameTest
         Assert.Equal(stars > 0, Named("Win").activeSelf);
         Assert.Equal(stars == 0, Named("Lose").activeSelf);
         Assert.Equal(stars > 0 ? 1 : 0, ProfileSystem.profile.levels.Count);
+        Assert.Equal(stars > 0 ? "winMusic" : "loseMusic", StartAndMenuTests.Music().clip.name);
+        Assert.Equal(stars > 0 ? "win_2" : "lose", Find<Spine.Unity.SkeletonGraphic>().AnimationState.tracks[0].animation);
     }
 
     static string Screen(float degrees) => (540 + 3.667f * Mathf.Cos(degrees * Mathf.Deg2Rad) * 192).ToString(CultureInfo.InvariantCulture)
@@ -136,5 +138,27 @@ public class MatchTests : GameTest
         Until(() => !toy.isPoped || (bool)Field(toy, "_FlushAnimation"));
         Assert.Equal(sock.sock.IsCorrentToy(toy.toyData), !toy.isPoped);
         Assert.Contains("squeze", sock.GetComponent<Animator>().triggers);
+    }
+
+    [Theory]
+    [InlineData(31, "Swipe")]
+    [InlineData(32, "Wheel")]
+    public void EndlessPlayEndsWithNoLivesAndSavesTheModesHighScore(int day, string mode)
+    {
+        StartDay(day);
+        Game.AddPoint(2);
+        Run("frames 1");
+        Assert.Contains("Score \"SCORE: 2\"", Hud);
+        Assert.Contains("Lives \"LIVES: 3\"", Hud);
+        Until(() => Game.livesForEndless == 2, 1200);
+        Run("frames 1");
+        Assert.Contains("Lives \"LIVES: 2\"", Hud);
+        Until(() => !Game.isGameStarted, 3600);
+        Assert.Equal(0, Game.livesForEndless);
+        int high = Game.scoreForEndless;
+        Assert.Contains("High \"HIGH SCORE : " + high + "\"", Player.Show());
+        Assert.Contains("\"highScore" + mode + "\": " + high, SavedProfile);
+        Run("call EndGameWindow.OnClickExit", "frames 1");
+        Assert.StartsWith("\n      Open\n      Score \"score: " + high + "\"", Player.Show().Split("Endless" + mode)[1]);
     }
 }
