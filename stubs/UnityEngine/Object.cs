@@ -15,7 +15,7 @@ namespace UnityEngine
 
         public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
+        public override bool Equals(object other) => ReferenceEquals(this, other) || other == null && destroyed;
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
@@ -23,10 +23,10 @@ namespace UnityEngine
         public static GameObject Instantiate(GameObject original, Transform parent) => World.Instantiate(original, parent, null, null);
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => World.Instantiate(original, null, position, rotation);
 
+        /// <summary>The game destroys whole objects only; it takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go != null) World.destroyQueue.Add(go);
+            if (obj is GameObject go && go != null) World.destroyQueue.Add(go);
         }
 
         public static void DontDestroyOnLoad(Object target) { }
