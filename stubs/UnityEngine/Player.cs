@@ -78,7 +78,7 @@ namespace UnityEngine
             object instance = null;
             if (!method.IsStatic)
             {
-                instance = World.Hierarchy(true).Where(go => go.activeInHierarchy).SelectMany(go => go.components).Where(type.IsInstanceOfType).ElementAtOrDefault(index);
+                instance = World.Hierarchy(true).SelectMany(go => go.components).Where(type.IsInstanceOfType).ElementAtOrDefault(index);
                 if (instance == null)
                 {
                     Console.WriteLine("No active " + type.Name + " #" + index);
@@ -101,7 +101,7 @@ namespace UnityEngine
         static void Pointer(string action, float x, float y)
         {
             Input.mousePosition = new Vector3(x, y, 0);
-            var active = World.Hierarchy(true).Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+            var active = World.Hierarchy(true).SelectMany(go => go.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
             var eventData = new PointerEventData();
             if (action == "down")
             {

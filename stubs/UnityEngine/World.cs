@@ -221,7 +221,7 @@ namespace UnityEngine
             Input.keysDown.Clear();
         }
 
-        /// <summary>Every live object, parents first, in sibling order.</summary>
+        /// <summary>Every live object (or every one active in the hierarchy), parents first, in sibling order.</summary>
         internal static IEnumerable<GameObject> Hierarchy(bool activeOnly)
         {
             var stack = new Stack<Transform>(Enumerable.Reverse(roots));
