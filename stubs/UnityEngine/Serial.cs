@@ -118,13 +118,14 @@ namespace UnityEngine
         {
             var go = new GameObject { name = Text(node, "name") ?? "GameObject", tag = Text(node, "tag") ?? "Untagged" };
             if (node.TryGetProperty("active", out JsonElement active)) go.active = active.GetBoolean();
-            var components = node.TryGetProperty("components", out JsonElement list) ? list.EnumerateArray().ToList() : new List<JsonElement>();
-            JsonElement? transformEntry = components.Cast<JsonElement?>().FirstOrDefault(c => typeof(Transform).IsAssignableFrom(FindType(Text(c.Value, "type"))));
-            var transform = transformEntry.HasValue ? (Transform)Create(FindType(Text(transformEntry.Value, "type"))) : new Transform();
-            Add(go, transform, transformEntry, made);
-            foreach (JsonElement entry in components)
-                if (!typeof(Transform).IsAssignableFrom(FindType(Text(entry, "type"))))
-                    Add(go, (Component)Create(FindType(Text(entry, "type"))), entry, made);
+            var entries = node.TryGetProperty("components", out JsonElement list)
+                ? list.EnumerateArray().Select(e => (type: FindType(Text(e, "type")), entry: e)).ToList()
+                : new List<(Type type, JsonElement entry)>();
+            var own = entries.FirstOrDefault(e => typeof(Transform).IsAssignableFrom(e.type));
+            var transform = own.type == null ? new Transform() : (Transform)Create(own.type);
+            Add(go, transform, own.type == null ? (JsonElement?)null : own.entry, made);
+            foreach (var (type, entry) in entries.Where(e => !typeof(Transform).IsAssignableFrom(e.type)))
+                Add(go, (Component)Create(type), entry, made);
             if (node.TryGetProperty("children", out JsonElement children))
                 foreach (JsonElement child in children.EnumerateArray())
                 {
