@@ -52,7 +52,7 @@ public class HudAndEndTests : GameTest
         Run("frames 22");
         Assert.True(Named("Star3").activeSelf);
         Assert.Equal(new[] { "star3", "star2" }, System.Array.ConvertAll(StartAndMenuTests.Sounds[..2], s => s.clip.name));
-        Assert.Equal("win_3", Find<Spine.Unity.SkeletonGraphic>().AnimationState.tracks[0].animation);
+        Assert.Contains("Pig animation win_3\n", Player.Show());
         Assert.Equal("winMusic", StartAndMenuTests.Music().clip.name);
         Assert.Contains("\"levels\": [\n    3\n  ]", SavedProfile);
         Run("call EndGameWindow.OnClickPlayNExt", "frames 1");
@@ -86,9 +86,10 @@ public class HudAndEndTests : GameTest
         Assert.Null(Find<HUDWindow>());
         Assert.NotNull(Find<EndingVideoWindow>());
         Assert.Equal(31, ProfileSystem.profile.levels.Count);
-        Run("frames 200");
+        Run("frames 200", "call EndingVideoWindow.CloseWindow", "frames 1");
         Assert.False(Named("Button").activeSelf);
-        Run("frames 50");
+        Assert.NotNull(Find<EndingVideoWindow>());
+        Run("frames 49");
         Assert.True(Named("Button").activeSelf);
         Run("call EndingVideoWindow.CloseWindow", "frames 1");
         Assert.NotNull(Find<MainMenuWindow>());

@@ -54,9 +54,13 @@ public class MapTests : GameTest
         ProfileSystem.profile.highScoreWheel = 4;
         ReopenMap();
         Assert.Contains("EndlessSwipe\n      Score \"score: 7\"\n    EndlessWheel\n      Score \"score: 4\"", Player.Show());
+        Run("call MapItem#31.OnClick");
+        Assert.Null(Find<HUDWindow>());
         ProfileSystem.profile.levels.Add(3);
         ReopenMap();
         Assert.True(Child(Find<MapItem>(31), "Open").activeSelf);
         Assert.True(Child(Find<MapItem>(32), "Open").activeSelf);
+        Run("call MapItem#32.OnClick");
+        Assert.NotNull(Find<HUDWindow>());
     }
 }

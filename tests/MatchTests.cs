@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using lanbevo;
 using lanbevo.GameLogic;
 using lanbevo.Windows;
@@ -13,10 +14,15 @@ public class MatchTests : GameTest
     static FallObject Toy => (FallObject)Field(Game.objectManager, "_currentFallObject");
     internal static string Hud => Player.Show().Split("HUDWindow(Clone)")[1];
 
-    /// <summary>A swipe to the left sends the toy to sockInstances[0], to the right to [1].</summary>
+    /// <summary>The sprites that show gives, with their world x and y: the falling toy first, then the socks.</summary>
+    static string[] Sprites => Regex.Matches(Player.Show(), @"sprite (\w+ at \S+ \S+)").Select(m => m.Groups[1].Value).ToArray();
+
+    /// <summary>A swipe aimed, as a player would, by what show gives: toward the sock of the toy's colour, or away from it.</summary>
     static void Swipe(bool toTheRightSock)
     {
-        bool left = Game.sockInstances[0].sock.IsCorrentToy(Toy.toyData) == toTheRightSock;
+        string[] sprites = Sprites;
+        string matchingSock = sprites.Skip(1).Single(sock => sprites[0].StartsWith(sock.Split("Sock")[0]));
+        bool left = matchingSock.Contains(" at -") == toTheRightSock;
         Run("down 540 900", "frames 1", left ? "move 300 900" : "move 780 900", "frames 1", "up 540 900");
     }
 
@@ -44,6 +50,7 @@ public class MatchTests : GameTest
         Assert.Equal(2, Game.sockInstances.Count);
         Assert.Equal(GameMode.Swipe, Game.gameMode);
         FallObject toy = Toy;
+        Assert.Equal(new[] { " at 0.00 4.00", " at -1.60 -3.00", " at 1.60 -3.00" }, Sprites.Select(s => s.Substring(s.IndexOf(" at "))));
         Swipe(true);
         Until(() => Points == 1);
         Assert.Contains("Score \"SCORE: 1/10\"", Hud);
@@ -122,6 +129,8 @@ public class MatchTests : GameTest
     {
         StartDay(10);
         Transform hub = Named("Hub").transform;
+        string[] socksBefore = Sprites.Where(s => s.Contains("Sock")).ToArray();
+        Assert.Equal(3, socksBefore.Length);
         Run("down " + Screen(90));
         for (int angle = 87; angle >= 60; angle -= 3) Run("move " + Screen(angle), "frames 1");
         Run("up " + Screen(60));
@@ -131,6 +140,9 @@ public class MatchTests : GameTest
         Assert.True(hub.rotation.eulerAngles.z < released - 5);
         Run("frames 200");
         Assert.True(Mathf.Abs((float)System.Math.IEEERemainder(hub.rotation.eulerAngles.z, 40)) < 0.2f);
+        string[] socksAfter = Sprites.Where(s => s.Contains("Sock")).ToArray();
+        Assert.Equal(3, socksAfter.Length);
+        Assert.Empty(socksAfter.Intersect(socksBefore));
         Sock sock = Game.sockInstances.Single(s => s.transform.position.y > -4);
         FallObject toy = World.Hierarchy(true).Select(g => g.GetComponent<FallObject>()).Where(f => f != null && f.isPoped).OrderBy(f => f.transform.position.y).Last();
         Assert.True(toy.transform.position.y > 0);

@@ -36,13 +36,14 @@ public class StartAndMenuTests : GameTest
         Assert.NotNull(Named("SplashScreen"));
         Assert.NotNull(Find<IntroWindow>());
         Assert.False(Named("SkipButton").activeSelf);
-        Run("frames 220");
+        Run("call IntroWindow.SkipIntro", "frames 1");
+        Assert.NotNull(Find<IntroWindow>());
+        Run("frames 219");
         string shown = Player.Show();
         Assert.Contains("Title \"Toys and Socks\"", shown);
         Assert.DoesNotContain("Intro", shown);
         Assert.DoesNotContain("Splash", shown);
-        Assert.Equal("mainMenuMusic", Music().clip.name);
-        Assert.True(Music().isPlaying);
+        Assert.Contains("Ambient1 playing mainMenuMusic volume 1.00\n", shown);
         Assert.Contains("\"introShowed\": true", SavedProfile);
     }
 
@@ -101,9 +102,9 @@ public class StartAndMenuTests : GameTest
         Run("call MainMenuWindow.ShowSettings", "frames 1", "call SettingsWindow.SetVolumeMusic 0.5", "call SettingsWindow.SetVolumeSound 0.25");
         Assert.Equal(0.5f, Music(1).volume);
         Assert.All(Sounds, s => Assert.Equal(0.25f, s.volume));
-        Assert.Equal("rus", Named("Language").GetComponent<Image>().sprite.name);
+        Assert.Contains("Language sprite rus\n", Player.Show());
         Run("call SettingsWindow.ToggleLanguage");
-        Assert.Equal("eng", Named("Language").GetComponent<Image>().sprite.name);
+        Assert.Contains("Language sprite eng\n", Player.Show());
         Assert.Contains("\"musicVolume\": 1", SavedProfile);
         Run("call SettingsWindow.Close");
         Assert.Null(Find<SettingsWindow>());

@@ -59,7 +59,8 @@ namespace UnityEngine
             World.FlushDestroys();
         }
 
-        /// <summary>A click: a public method, static, or on the n-th active component of the type in hierarchy order.</summary>
+        /// <summary>A click: a public method, static, or on the n-th active component of the type in hierarchy order,
+        /// refused where the object and its children hold Selectables and none is active and interactable.</summary>
         static void Call(string target, string argument)
         {
             int dot = target.LastIndexOf('.');
@@ -84,10 +85,10 @@ namespace UnityEngine
                     Console.WriteLine("No active " + type.Name + " #" + index);
                     return;
                 }
-                Selectable selectable = ((Component)instance).GetComponent<Selectable>();
-                if (selectable != null && !selectable.interactable)
+                var selectables = World.Below(((Component)instance).gameObject).SelectMany(go => go.components.OfType<Selectable>()).ToList();
+                if (selectables.Count > 0 && !selectables.Any(s => s.interactable && s.gameObject.activeInHierarchy))
                 {
-                    Console.WriteLine(type.Name + " #" + index + " is not interactable");
+                    Console.WriteLine(type.Name + " #" + index + ": no button on screen, not called");
                     return;
                 }
             }
@@ -123,7 +124,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The active hierarchy, one object a line: its name, its Text, its Image's fill below 1, and a Selectable that is not interactable.</summary>
+        /// <summary>What the screen and speakers give: the active hierarchy, one object a line, with its Text, Image, sprite, animation,
+        /// playing sound and a Selectable that is not interactable.</summary>
         public static string Show()
         {
             var text = new StringBuilder();
@@ -136,12 +138,22 @@ namespace UnityEngine
                 text.Append(new string(' ', depth * 2)).Append(go.name);
                 Text label = go.GetComponent<Text>();
                 if (label != null) text.Append(" \"").Append(label.text).Append('"');
-                if (image != null && image.fillAmount < 1) text.Append(" fill ").Append(image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+                if (image?.sprite != null) text.Append(" sprite ").Append(image.sprite.name);
+                if (image != null && image.fillAmount < 1) text.Append(" fill ").Append(Number(image.fillAmount));
+                SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
+                if (renderer?.sprite != null)
+                    text.Append(" sprite ").Append(renderer.sprite.name).Append(" at ").Append(Number(go.transform.position.x)).Append(' ').Append(Number(go.transform.position.y));
+                if (go.GetComponent<Spine.Unity.SkeletonGraphic>()?.AnimationState.tracks.TryGetValue(0, out var track) == true)
+                    text.Append(" animation ").Append(track.animation);
+                foreach (AudioSource source in go.components.OfType<AudioSource>().Where(s => s.isPlaying))
+                    text.Append(" playing ").Append(source.clip.name).Append(" volume ").Append(Number(source.volume));
                 Selectable selectable = go.GetComponent<Selectable>();
                 if (selectable != null && !selectable.interactable) text.Append(" (not interactable)");
                 text.AppendLine();
             }
             return text.ToString();
         }
+
+        static string Number(float value) => (Math.Round(value, 2) + 0.0).ToString("0.00", CultureInfo.InvariantCulture);
     }
 }

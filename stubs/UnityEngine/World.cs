@@ -222,9 +222,14 @@ namespace UnityEngine
         }
 
         /// <summary>Every live object (or every one active in the hierarchy), parents first, in sibling order.</summary>
-        internal static IEnumerable<GameObject> Hierarchy(bool activeOnly)
+        internal static IEnumerable<GameObject> Hierarchy(bool activeOnly) => Walk(roots, activeOnly);
+
+        /// <summary>An object and all its children, active or not.</summary>
+        internal static IEnumerable<GameObject> Below(GameObject go) => Walk(new[] { go.transform }, false);
+
+        static IEnumerable<GameObject> Walk(IEnumerable<Transform> tops, bool activeOnly)
         {
-            var stack = new Stack<Transform>(Enumerable.Reverse(roots));
+            var stack = new Stack<Transform>(tops.Reverse());
             while (stack.Count > 0)
             {
                 Transform t = stack.Pop();
