@@ -109,6 +109,9 @@ namespace UnityEngine
     /// <summary>Public fields only, handed on to System.Text.Json.</summary>
     public static class JsonUtility
     {
+        /// <summary>Made once each: System.Text.Json caches a type's metadata on its options.</summary>
+        static readonly JsonSerializerOptions compact = Options(false), indented = Options(true);
+
         static JsonSerializerOptions Options(bool pretty) => new JsonSerializerOptions
         {
             IncludeFields = true,
@@ -119,8 +122,8 @@ namespace UnityEngine
             }
         };
 
-        public static string ToJson(object obj, bool prettyPrint) => JsonSerializer.Serialize(obj, obj.GetType(), Options(prettyPrint));
-        public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, Options(false));
+        public static string ToJson(object obj, bool prettyPrint) => JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? indented : compact);
+        public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, compact);
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -14,6 +14,8 @@ namespace UnityEngine
         [NonSerialized] internal List<Transform> children = new List<Transform>();
 
         public Transform parent => parentTransform;
+        /// <summary>The list this transform stands in: its parent's children, or the world's roots.</summary>
+        internal List<Transform> siblings => parent is null ? World.roots : parent.children;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
@@ -55,7 +57,6 @@ namespace UnityEngine
 
         public void SetAsLastSibling()
         {
-            List<Transform> siblings = parent is null ? World.roots : parent.children;
             siblings.Remove(this);
             siblings.Add(this);
         }

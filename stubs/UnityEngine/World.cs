@@ -61,9 +61,9 @@ namespace UnityEngine
 
         internal static void Attach(Transform transform, Transform parent)
         {
-            (transform.parent is null ? roots : transform.parent.children).Remove(transform);
+            transform.siblings.Remove(transform);
             transform.parentTransform = parent;
-            (parent is null ? roots : parent.children).Add(transform);
+            transform.siblings.Add(transform);
         }
 
         /// <summary>Awake (once) and OnEnable for what is now active in the hierarchy, parents first.</summary>
@@ -186,7 +186,7 @@ namespace UnityEngine
                 {
                     if (go.destroyed || !go.live) continue;
                     if (go.activeInHierarchy) Disable(go);
-                    (go.transform.parent is null ? roots : go.transform.parent.children).Remove(go.transform);
+                    go.transform.siblings.Remove(go.transform);
                     MarkDestroyed(go);
                 }
             }
