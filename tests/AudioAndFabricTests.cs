@@ -7,21 +7,29 @@ using static StartAndMenuTests;
 public class AudioAndFabricTests : GameTest
 {
     [Fact]
-    public void MusicPlaysAtOnceOrFadesInOverItsTransitionTime()
+    public void MusicPlaysAtOnceOrCrossfadesToTheMusicVolumeOverItsTransitionTime()
     {
         ToMainMenu();
         AudioSystem.instance.SetVolumeMusic(0.5f);
         AudioSystem.instance.PlayAmbient(AudioSystem.instance.pauseMusic);
         Assert.Equal("pauseMusic", Music().clip.name);
         Assert.Equal(0.5f, Music().volume);
-        AudioSystem.instance.PlayAmbient(AudioSystem.instance.gamePlayMusic, true, 1f);
-        Assert.Equal(0f, Music().volume);
+        AudioSystem.instance.PlayAmbient(AudioSystem.instance.winMusic, false, 1f);
+        Assert.Equal("winMusic", Music(1).clip.name);
+        Assert.Equal(0f, Music(1).volume);
         Run("frames 30");
-        Assert.Equal(0.5f, Music().volume, 1);
+        Assert.Equal(0.25f, Music(1).volume, 2);
+        Assert.Equal(0.25f, Music().volume, 2);
         Run("frames 31");
-        Assert.Equal(1f, Music().volume);
+        Assert.Equal(0.5f, Music(1).volume, 1);
+        Assert.False(Music().isPlaying);
+        AudioSystem.instance.PlayAmbient(AudioSystem.instance.gamePlayMusic, true, 1f);
+        Assert.Equal("gamePlayMusic", Music().clip.name);
+        Assert.True(Music(1).isPlaying);
+        AudioSystem.instance.PlayAmbient(AudioSystem.instance.pauseMusic);
+        Run("frames 61");
         Assert.True(Music().isPlaying);
-        Assert.False(Music(1).isPlaying);
+        Assert.Equal(0.5f, Music().volume);
     }
 
     [Fact]

@@ -55,6 +55,9 @@ public class HudAndEndTests : GameTest
         Assert.Contains("Pig animation win_3\n", Player.Show());
         Assert.Equal("winMusic", StartAndMenuTests.Music().clip.name);
         Assert.Contains("\"levels\": [\n    3\n  ]", SavedProfile);
+        Run("key W", "frames 1");
+        Assert.False(Game.isGameStarted);
+        Assert.Null(Find<EndGameWindow>(1));
         Run("call EndGameWindow.OnClickPlayNExt", "frames 1");
         Assert.Null(Find<EndGameWindow>());
         Assert.Null(Find<HUDWindow>());

@@ -62,6 +62,9 @@ public class MatchTests : GameTest
         Until(() => !(bool)Field(toy, "_FlushAnimation"), 30);
         Assert.Same(toy, Toy);
         Assert.Equal(4f, toy.transform.position.y, 3);
+        toy.StartInterpolate(new Vector3(0, -4, 0));
+        Run("frames 100");
+        Until(() => toy.transform.position.y > 0, 200);
     }
 
     [Fact]
@@ -150,6 +153,9 @@ public class MatchTests : GameTest
         Until(() => !toy.isPoped || (bool)Field(toy, "_FlushAnimation"));
         Assert.Equal(sock.sock.IsCorrentToy(toy.toyData), !toy.isPoped);
         Assert.Contains("squeze", sock.GetComponent<Animator>().triggers);
+        float settled = hub.rotation.eulerAngles.z;
+        Run("down " + Screen(90), "move " + Screen(85), "frames 1", "up " + Screen(85), "frames 5");
+        Assert.InRange((float)System.Math.IEEERemainder(hub.rotation.eulerAngles.z - settled, 360), -30, -20);
     }
 
     [Theory]

@@ -101,8 +101,9 @@ namespace lanbevo
 		}
 
 		/// <summary>
-		/// With no transition, all sources stop and source 0 plays at the music volume. Otherwise
-		/// the first idle source takes the clip; if all are fading the call does nothing.
+		/// With no transition, all sources stop, any fade ends and source 0 plays at the music
+		/// volume. Otherwise the first source that is neither fading nor playing takes the clip; if
+		/// there is none the call does nothing.
 		/// </summary>
 		public void PlayAmbient(AudioClip clip, bool loop = true, float transitionTime = 0)
 		{
@@ -110,6 +111,7 @@ namespace lanbevo
 			{
 				for(int i = 0; i < ambients.Length;i++)
 				{
+					ambients[i].transitionTimer = 0;
 					ambients[i].ambient.Stop();
 				}
 				ambients[0].ambient.loop = loop;
@@ -122,13 +124,14 @@ namespace lanbevo
 				for(int i =0; i < ambients.Length; i++)
 				{
 					AmbientTransitor ambient = ambients[i];
-					if(ambient.transitionTimer <= 0)
+					if(ambient.transitionTimer <= 0 && !ambient.ambient.isPlaying)
 					{
 						ambient.transitionTimer = transitionTime;
 						// Speed is shared, so a newer fade changes the rate of one already
-						// running.
-						_ambientTransitionSpeed = 1/transitionTime;
+						// running; the incoming source rises to the music volume.
+						_ambientTransitionSpeed = volumeMulMusic/transitionTime;
 	
+						ambient.ambient.loop = loop;
 						ambient.ambient.volume = 0;
 						ambient.ambient.clip = clip;
 						ambient.ambient.Play();

@@ -150,10 +150,11 @@ namespace UnityEngine
     }
 
     /// <summary>The device's Java side: android.util.Log.d and the Fabric initializer, whose kits come from FABRIC_KITS.</summary>
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         readonly string className;
         public AndroidJavaClass(string className) { this.className = className; }
+        public void Dispose() { }
 
         public T CallStatic<T>(string methodName, params object[] args)
         {

@@ -92,8 +92,10 @@ namespace lanbevo.GameLogic {
 
                     if (_timerInterpolate < 1f) {
                         // The direction points from the end toward the start, and velocity.y is
-                        // negative, so the toy moves toward _endPosition at its falling speed.
+                        // negative, so the toy moves toward _endPosition at its falling speed; the
+                        // timer reaches 1 there, and the toy falls on from it.
                         transform.position += _currentVelocity.y * _interpolationDirection * _deltaTime;
+                        _timerInterpolate += Mathf.Abs(_currentVelocity.y) * _deltaTime / (_startPosition - _endPosition).magnitude;
                     } else {
                         _isInterpolateMotion = false;
                     }

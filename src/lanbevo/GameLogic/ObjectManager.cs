@@ -151,8 +151,9 @@ namespace lanbevo.GameLogic
 
         public void StartSpawnObjects()
         {
-            // A new burst object is made each start and destroyed in StopGame; spawn positions
-            // read its height.
+            // A new burst object is made each start, replacing any earlier one, and destroyed in
+            // StopGame; spawn positions read its height.
+            Destroy(explosionInstance);
             explosionInstance = Instantiate(_explosionPrefab, transform);
             explosionScaleTimer = 1;
             switch (GameController.instance.gameMode)

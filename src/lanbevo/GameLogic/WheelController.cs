@@ -113,6 +113,7 @@ namespace lanbevo.GameLogic
         {
             _startPosition = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
             _startPosition.z = 0;
+            _previousPosition = _startPosition;
 
             _startRotation = _wheelTransform.rotation.eulerAngles.z;
             _isDrag = true;

@@ -104,11 +104,12 @@ namespace lanbevo.Windows
 
 		protected override  void Update ()
 		{
-			// The W key forces a three-star win.
-			if(Input.GetKeyDown(KeyCode.W))
+			// The W key forces a three-star win and ends the match.
+			if(Input.GetKeyDown(KeyCode.W) && GameLogic.GameController.instance.isGameStarted)
 			{
 				GameLogic.GameController.instance.starsCount = 3;
 				ShowEndGame(true);
+				GameLogic.GameController.instance.StopGame();
 			}
 		}
 

@@ -4,8 +4,9 @@ namespace Fabric.Internal.Runtime {
     public static class Utils {
         public static void Log(string kit, string message) {
             // Writes a debug-level logcat entry tagged with the kit name.
-            AndroidJavaClass androidLog = new AndroidJavaClass("android.util.Log");
-            androidLog.CallStatic<int>("d", kit, message);
+            using (AndroidJavaClass androidLog = new AndroidJavaClass("android.util.Log")) {
+                androidLog.CallStatic<int>("d", kit, message);
+            }
         }
     }
 }
