@@ -151,7 +151,7 @@ public class MatchTests : GameTest
         Assert.True(toy.transform.position.y > 0);
         toy.Setup(toy.toyData, sock.transform.position.x);
         Until(() => !toy.isPoped || (bool)Field(toy, "_FlushAnimation"));
-        Assert.Equal(sock.sock.IsCorrentToy(toy.toyData), !toy.isPoped);
+        Assert.Equal(sock.sock.IsCorrectToy(toy.toyData), !toy.isPoped);
         Assert.Contains("squeze", sock.GetComponent<Animator>().triggers);
         float settled = hub.rotation.eulerAngles.z;
         Run("down " + Screen(90), "move " + Screen(85), "frames 1", "up " + Screen(85), "frames 5");

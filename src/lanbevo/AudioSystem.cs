@@ -148,12 +148,12 @@ namespace lanbevo
 		{
 			for(int i = 0; i < sounds.Length;i++)
 			{
-				AudioSource backgrSound = sounds[i];
-				if(!backgrSound.isPlaying)
+				AudioSource sound = sounds[i];
+				if(!sound.isPlaying)
 				{
-					backgrSound.volume = volume*volumeMulSound;
-					backgrSound.clip = clip;
-					backgrSound.Play();
+					sound.volume = volume*volumeMulSound;
+					sound.clip = clip;
+					sound.Play();
 					Debug.Log("Play sound = "+clip);
 					break;
 				}

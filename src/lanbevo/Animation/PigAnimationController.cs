@@ -33,7 +33,7 @@ namespace lanbevo.Animation {
         /// Only 1, 2 or 3 change the pose, and each plays looped on track 0; any other value leaves
         /// the current animation playing.
         /// </summary>
-        public void SetWinPOse(int stars) {
+        public void SetWinPose(int stars) {
             if (stars == 1)
                 spineAnimationState.SetAnimation(0, oneStarAnimation, true);
 

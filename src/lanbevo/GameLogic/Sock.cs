@@ -50,7 +50,7 @@ namespace lanbevo.GameLogic
             // Every toy triggers the squeeze, matching or not.
             _animator.SetTrigger("squeze");
             // Setup must run before any toy arrives, since sock is read here.
-            if (sock.IsCorrentToy(fallObject.toyData))
+            if (sock.IsCorrectToy(fallObject.toyData))
             {
                GameController.instance.AddPoint(1);
                AudioSystem.instance.PlaySound(goodNosok, 1);

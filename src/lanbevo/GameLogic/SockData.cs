@@ -24,7 +24,7 @@ namespace lanbevo.GameLogic {
         /// <summary>
         /// Compares by asset instance, so a same-coloured toy outside the array returns false.
         /// </summary>
-        public bool IsCorrentToy(ToyData toy) {
+        public bool IsCorrectToy(ToyData toy) {
             for (int i = 0; i < toyData.Length; i++) {
                 if (toyData[i] == toy)
                     return true;

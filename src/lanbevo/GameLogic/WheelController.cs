@@ -28,7 +28,7 @@ namespace lanbevo.GameLogic
         private Vector3 _pivotPoint;
         private Vector3 _previousPosition;
         private float _angleVelocity;
-        private float _previuosTime;
+        private float _previousTime;
         private bool _isDrag;
 
         [SerializeField]
@@ -48,12 +48,12 @@ namespace lanbevo.GameLogic
 
             int count = GameController.instance.sockInstances.Count;
 
-            int colors = 3 * count;
+            int stepsCount = 3 * count;
 
 
             // Each sock spans three steps: 4 socks give 30 degree steps and 90 degrees between
             // socks.
-            _stepRotation = 360f / colors;
+            _stepRotation = 360f / stepsCount;
             float rotateStep = 360f / count;
             float radius = GameController.instance.wheelRadius;
             for (int i = 0; i < count; i++)
@@ -140,7 +140,7 @@ namespace lanbevo.GameLogic
             _angleVelocity = Mathf.Abs(Vector3.SignedAngle(previousDir, currentDir, Vector3.forward));
 
             _previousPosition = currentPosition;
-            _previuosTime = Time.time;
+            _previousTime = Time.time;
         }
 
         public void OnEndDrag(PointerEventData eventData)

@@ -71,7 +71,7 @@ namespace lanbevo.Windows
 				}
 				ProfileSystem.Save();
 				AudioSystem.instance.PlayAmbient(AudioSystem.instance.winMusic, false);		
-				pig.SetWinPOse(3);
+				pig.SetWinPose(3);
 				return; 
 			}
 			if(state)
@@ -135,7 +135,7 @@ namespace lanbevo.Windows
 				Invoke("AnimStar2",0.35f);
 				Invoke("AnimStar3",0.70f);
 			}
-			pig.SetWinPOse(value);
+			pig.SetWinPose(value);
 		}
 
 		void AnimStar1()
