@@ -116,7 +116,7 @@ namespace lanbevo
 				}
 				ambients[0].ambient.loop = loop;
 				ambients[0].ambient.clip = clip;
-				ambients[0].ambient.volume = 1*volumeMulMusic;
+				ambients[0].ambient.volume = volumeMulMusic;
 				ambients[0].ambient.Play();
 			}
 			else

@@ -10,7 +10,7 @@ namespace lanbevo
         public int stars;
 
         [SerializeField]
-        private UnityEngine.UI.Text m_Text;
+        private Text m_Text;
         [SerializeField]
         private Image m_CurrentDay;
 
@@ -24,7 +24,7 @@ namespace lanbevo
         private Text m_Score;
         private void Awake()
         {
-            SetData(indexItem); ;
+            SetData(indexItem);
         }
 
         void Start()

@@ -44,7 +44,7 @@ namespace lanbevo
 		public static bool soundsEnabled
 		{
 			get{
-				return profile.soundVolume == 1 ? true : false;
+				return profile.soundVolume == 1;
 			}
 			set
 			{
@@ -55,7 +55,7 @@ namespace lanbevo
 		public static bool musicEnabled
 		{
 			get{
-				return profile.musicVolume == 1 ? true : false;
+				return profile.musicVolume == 1;
 			}
 			set
 			{

@@ -27,7 +27,7 @@ namespace lanbevo
 			for(int w = 0; w < 5; w++)
 			{
 				GameObject obj = Instantiate(prefabWeek,m_Transform);
-				obj.GetComponent<WeekFiller>().FillWeek(i,w == 4 ? true : false);
+				obj.GetComponent<WeekFiller>().FillWeek(i,w == 4);
 				i+=7;
 			}
 		}

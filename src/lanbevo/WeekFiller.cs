@@ -29,7 +29,7 @@ namespace lanbevo
             Debug.Log("sum = " + sum);
             if (sum >= starsToOpen)
             {
-                buttonLocker.gameObject.SetActive(false);
+                buttonLocker.SetActive(false);
             }
         }
 
@@ -47,7 +47,7 @@ namespace lanbevo
             }
             if (starsSum >= starsToOpen || days == 3)
             {
-                buttonLocker.gameObject.SetActive(false);
+                buttonLocker.SetActive(false);
             }
         }
 

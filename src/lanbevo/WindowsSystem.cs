@@ -11,7 +11,7 @@ namespace lanbevo
 
 		public static void Init()
 		{
-			GameObject sys = Instantiate(Resources.Load<GameObject>("Prefabs/WindowsSystem")) as GameObject;
+			GameObject sys = Instantiate(Resources.Load<GameObject>("Prefabs/WindowsSystem"));
 			DontDestroyOnLoad(sys);
 		}
 

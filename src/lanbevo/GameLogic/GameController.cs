@@ -105,7 +105,7 @@ namespace lanbevo.GameLogic
             {
                 case GameType.TwoSide:
                     // Swipe mode uses two socks placed at spawn points 1 and 2, and
-                    // ObjectManager.OnSwipe sends right swipes to sockInstances[0] and left swipes
+                    // ObjectManager.OnSwipe sends left swipes to sockInstances[0] and right swipes
                     // to [1].
                     GenerateSocks(2);
 
@@ -165,7 +165,7 @@ namespace lanbevo.GameLogic
         private void CreateSockGO(SockData data, Transform tran, float scale)
         {
             var go = Instantiate(prefabSock, tran.position, tran.rotation);
-            go.transform.localScale = Vector3.one * scale; ;
+            go.transform.localScale = Vector3.one * scale;
             var sock = go.GetComponent<Sock>();
             sock.Setup(data);
             sockInstances.Add(sock);

@@ -69,8 +69,7 @@ namespace lanbevo.GameLogic
             _fallObjects.createObjectAction = () =>
             {
                 var go = Instantiate(prefab, transform);
-                var fallObj = go.GetComponent<FallObject>();
-                return fallObj;
+                return go.GetComponent<FallObject>();
             };
             // Five instances are created ahead of time to avoid instantiating during the first
             // spawns.

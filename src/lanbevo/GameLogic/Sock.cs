@@ -30,7 +30,7 @@ namespace lanbevo.GameLogic
          {
             // Only Normal mode holds the sock upright each frame, so other modes leave its
             // rotation to physics.
-            transform.rotation = Quaternion.Euler(0,0,0);
+            transform.rotation = Quaternion.identity;
          }
       }
 

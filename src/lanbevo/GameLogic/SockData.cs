@@ -16,8 +16,7 @@ namespace lanbevo.GameLogic {
             maxCount = count;
             toyData = new ToyData[count];
             for (int i = 0; i < count; i++) {
-                ToyData randomToyData = ToysManager.instance.GetRandomToyByColor(type);
-                toyData[i] = randomToyData;
+                toyData[i] = ToysManager.instance.GetRandomToyByColor(type);
             }
         }
 

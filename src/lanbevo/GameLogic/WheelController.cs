@@ -81,7 +81,7 @@ namespace lanbevo.GameLogic
                     // second.
                     _angleVelocity -= Time.deltaTime * _deseleration;
 
-                    var euler = _wheelTransform.rotation.eulerAngles + new Vector3(0, 0, (_angleVelocity) * Mathf.Sign(_offsetAngle));
+                    var euler = _wheelTransform.rotation.eulerAngles + new Vector3(0, 0, _angleVelocity * Mathf.Sign(_offsetAngle));
                     _wheelTransform.rotation = Quaternion.Euler(euler);
 
                     _newRotation = euler.z;

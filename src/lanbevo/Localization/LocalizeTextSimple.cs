@@ -1,4 +1,3 @@
-using lanbevo.Localization;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -22,7 +22,7 @@ namespace lanbevo.Windows
 
 				if (!startIntro)
 				{
-					var intro = WindowsSystem.ShowWindow(IntroWindow.prefab);
+					WindowsSystem.ShowWindow(IntroWindow.prefab);
 					// This puts the splash above the intro window just shown, so the intro appears
 					// as the splash fades.
 					transform.SetAsLastSibling();
