@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Start and Update have no body.
-/// </summary>
 public class PrepareScript : MonoBehaviour
 {
     void Start()

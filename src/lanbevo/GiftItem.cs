@@ -8,9 +8,5 @@ namespace lanbevo
 		/// Sprites a gift may show; one is chosen per item.
 		/// </summary>
 		public Sprite[] variants;
-
-		public GiftItem()
-		{
-		}
 	}
 }

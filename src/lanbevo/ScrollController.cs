@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace lanbevo
 {
-	/// <summary>
-	/// Holds no behaviour; attaching it has no effect.
-	/// </summary>
 	public class ScrollController : MonoBehaviour 
 	{
 

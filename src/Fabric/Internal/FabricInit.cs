@@ -1,9 +1,6 @@
 using UnityEngine;
 
 namespace Fabric.Internal {
-    /// <summary>
-    /// Empty component with no startup behaviour of its own.
-    /// </summary>
     public class FabricInit : MonoBehaviour {
     }
 }

@@ -10,11 +10,6 @@ namespace lanbevo.Windows
 		public static readonly string prefab = "MainMenuWindow";
 
 
-		public MainMenuWindow()
-			{
-
-			}
-
 			protected override void Awake()
 			{
 				Debug.Log("Awake name =" + name);

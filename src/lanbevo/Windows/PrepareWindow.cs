@@ -9,11 +9,6 @@ namespace lanbevo.Windows
 
 		[SerializeField] private float startDelay = 3;
 
-		public PrepareWindow()
-			{
-
-			}
-
 			protected override void Start()
 			{
 				base.Start();

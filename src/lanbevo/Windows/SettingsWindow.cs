@@ -18,12 +18,6 @@ namespace lanbevo.Windows
 		/// picture.
 		/// </summary>
 		bool language = true;
-			public SettingsWindow()
-			{
-
-			}
-
-
 
 			protected override void OnEnable()
 			{
